@@ -1,0 +1,11 @@
+namespace Scada.WebEngine.DeploymentTool.Applications.Controllers
+{
+    public interface IApplicationController
+    {
+        bool Initialize();
+
+        void Run();
+
+        void Shutdown();
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Waf.Applications;
+
+namespace Scada.WebEngine.DeploymentTool.Applications.Views
+{
+    public interface IValidationView : IView
+    {
+        void BeginInvoke(Delegate methodDelegate);
+    }
+}
