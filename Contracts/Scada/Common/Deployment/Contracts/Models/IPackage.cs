@@ -1,0 +1,7 @@
+namespace Scada.Common.Deployment.Contracts.Models
+{
+    public interface IPackage
+    {
+        string Name { get; }
+    }
+}

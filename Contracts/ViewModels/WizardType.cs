@@ -1,0 +1,8 @@
+namespace Scada.WebEngine.DeploymentTool.Contracts.ViewModels
+{
+    public enum WizardType
+    {
+        Deploy,
+        Remove
+    }
+}
