@@ -15,9 +15,11 @@ namespace Scada.WebEngine.DeploymentTool.Tests
     [Export(typeof(IShellView)), Export(typeof(IStartView)), Export(typeof(IDeployView)), Export(typeof(IRemoveView))]
     [Export(typeof(IDeploySelectionView)), Export(typeof(IRemoveSelectionView))]
     [Export(typeof(IValidationView)), Export(typeof(IProgressView))]
+    [Export(typeof(IDeploySettingsView)), Export(typeof(ISecuritySettingsView)), Export(typeof(IRemoveSettingsView))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
     public class TestView : IShellView, IStartView, IDeployView, IRemoveView, IDeploySelectionView,
-        IRemoveSelectionView, IValidationView, IProgressView, IAutoNextView
+        IRemoveSelectionView, IValidationView, IProgressView, IDeploySettingsView, ISecuritySettingsView,
+        IRemoveSettingsView, IAutoNextView
     {
         public object DataContext { get; set; }
         public double Left { get; set; }

@@ -60,6 +60,24 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The directory {0} no longer exists..
+        /// </summary>
+        public static string ApplicationRemoveService_DirectoryMissing {
+            get {
+                return ResourceManager.GetString("ApplicationRemoveService_DirectoryMissing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Deleted {0}.
+        /// </summary>
+        public static string ApplicationRemoveService_FileDeleted {
+            get {
+                return ResourceManager.GetString("ApplicationRemoveService_FileDeleted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Cannot copy text to clipboard..
         /// </summary>
         public static string Clipboard_CannotCopyToClipboard {
@@ -164,6 +182,69 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Properties {
         public static string General_CreateDirectory {
             get {
                 return ResourceManager.GetString("General_CreateDirectory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copied {0}.
+        /// </summary>
+        public static string PackageDeployService_FileCopied {
+            get {
+                return ResourceManager.GetString("PackageDeployService_FileCopied", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The package {0} holds no files..
+        /// </summary>
+        public static string PackageDeployService_PackageEmpty {
+            get {
+                return ResourceManager.GetString("PackageDeployService_PackageEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Target directory: {0}.
+        /// </summary>
+        public static string PackageDeployService_TargetDirectory {
+            get {
+                return ResourceManager.GetString("PackageDeployService_TargetDirectory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The target directory will be created..
+        /// </summary>
+        public static string PackageDeployService_TargetDirectoryCreated {
+            get {
+                return ResourceManager.GetString("PackageDeployService_TargetDirectoryCreated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The target directory does not exist, and creating it is not allowed..
+        /// </summary>
+        public static string PackageDeployService_TargetDirectoryMissing {
+            get {
+                return ResourceManager.GetString("PackageDeployService_TargetDirectoryMissing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Warning: the target directory holds files, which will be overwritten..
+        /// </summary>
+        public static string PackageDeployService_TargetDirectoryNotEmpty {
+            get {
+                return ResourceManager.GetString("PackageDeployService_TargetDirectoryNotEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The package can be deployed..
+        /// </summary>
+        public static string PackageDeployService_ValidationSucceeded {
+            get {
+                return ResourceManager.GetString("PackageDeployService_ValidationSucceeded", resourceCulture);
             }
         }
         

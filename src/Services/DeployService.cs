@@ -328,10 +328,9 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
             {
                 _deployExecuting = false;
                 UpdateCommands();
-                // e.Result holds IsErrorOccurred, so the first argument here is the error flag and
-                // the second is its negation.
+                // e.Result holds IsErrorOccurred, so success is its negation.
                 var result = (bool) e.Result;
-                progress.ReportProgressCompleted(result, !result);
+                progress.ReportProgressCompleted(!result, result);
             };
             _deployExecuting = true;
             UpdateCommands();
@@ -371,9 +370,9 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
             {
                 _removeExecuting = false;
                 UpdateCommands();
-                // Same packing as in Deploy: the first argument is IsErrorOccurred.
+                // Same packing as in Deploy: e.Result is IsErrorOccurred.
                 var result = (bool)e.Result;
-                progress.ReportProgressCompleted(result, !result);
+                progress.ReportProgressCompleted(!result, result);
             };
             _removeExecuting = true;
             UpdateCommands();

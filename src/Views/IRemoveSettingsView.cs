@@ -1,0 +1,8 @@
+using System.Waf.Applications;
+
+namespace Scada.WebEngine.DeploymentTool.Applications.Views
+{
+    public interface IRemoveSettingsView : IView
+    {
+    }
+}
