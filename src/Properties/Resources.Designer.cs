@@ -132,6 +132,15 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Target directory.
+        /// </summary>
+        public static string DeploySettingsView_TargetDirectory {
+            get {
+                return ResourceManager.GetString("DeploySettingsView_TargetDirectory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to DEPLOY.
         /// </summary>
         public static string DeployView_Page_DeploySettings_Header {
@@ -182,6 +191,15 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Properties {
         public static string General_CreateDirectory {
             get {
                 return ResourceManager.GetString("General_CreateDirectory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Next.
+        /// </summary>
+        public static string General_Next {
+            get {
+                return ResourceManager.GetString("General_Next", resourceCulture);
             }
         }
         
@@ -276,11 +294,29 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The operation was completed successfully..
+        /// </summary>
+        public static string ProgressView_Succeeded {
+            get {
+                return ResourceManager.GetString("ProgressView_Succeeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to SELECTION.
         /// </summary>
         public static string RemoveSelectionView_Application_Selection {
             get {
                 return ResourceManager.GetString("RemoveSelectionView_Application_Selection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This directory will be deleted:.
+        /// </summary>
+        public static string RemoveSettingsView_Directory {
+            get {
+                return ResourceManager.GetString("RemoveSettingsView_Directory", resourceCulture);
             }
         }
         
@@ -299,6 +335,24 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Properties {
         public static string RemoveView_Page_RemoveSettings_Header {
             get {
                 return ResourceManager.GetString("RemoveView_Page_RemoveSettings_Header", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Password.
+        /// </summary>
+        public static string SecuritySettingsView_Password {
+            get {
+                return ResourceManager.GetString("SecuritySettingsView_Password", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Autologin user.
+        /// </summary>
+        public static string SecuritySettingsView_UserName {
+            get {
+                return ResourceManager.GetString("SecuritySettingsView_UserName", resourceCulture);
             }
         }
         
