@@ -63,11 +63,17 @@ namespace Scada.WebEngine.DeploymentTool.Tests
             var targetDirectory = NewDirectory();
             using (var container = TestComposition.Create())
             {
+                var validationViewModel = container.GetExportedValue<ValidationViewModel>();
+                var wizard = new TestView();
+                // With no package selected yet, the services throw: validation and deploy end as failed.
+                RunToCompletion(validationViewModel.Progress, () => validationViewModel.ReachViewByNextAction(wizard, WizardType.Deploy));
+                Assert.True(validationViewModel.HasProgressFailed);
+                var progressViewModel = container.GetExportedValue<ProgressViewModel>();
+                RunToCompletion(progressViewModel.Progress, () => progressViewModel.ReachViewByNextAction(wizard, WizardType.Deploy));
+                Assert.True(progressViewModel.HasProgressFailed);
+
                 container.GetExportedValue<DeploySelectionViewModel>();
                 var deploySettings = (DeploySettingsViewModel)container.GetExportedValue<IDeployService>().DeploySettingsViewModel;
-                var validationViewModel = container.GetExportedValue<ValidationViewModel>();
-
-                var wizard = new TestView();
                 deploySettings.TargetDirectory = Path.Combine(targetDirectory, "missing");
                 RunToCompletion(validationViewModel.Progress, () => validationViewModel.ReachViewByNextAction(wizard, WizardType.Deploy));
                 Assert.True(validationViewModel.HasProgressFailed);
@@ -92,10 +98,13 @@ namespace Scada.WebEngine.DeploymentTool.Tests
             {
                 var environmentService = container.GetExportedValue<IEnvironmentService>();
                 environmentService.SaveSetting(ApplicationRemoveService.DeployedApplicationsSetting, applicationDirectory);
+                var progressViewModel = container.GetExportedValue<ProgressViewModel>();
+                // With no application selected yet, the remove ends as failed.
+                RunToCompletion(progressViewModel.Progress, () => progressViewModel.ReachViewByNextAction(new TestView(), WizardType.Remove));
+                Assert.True(progressViewModel.HasProgressFailed);
                 var removeSelectionViewModel = container.GetExportedValue<RemoveSelectionViewModel>();
                 Assert.Equal(applicationDirectory, removeSelectionViewModel.SelectedApplication.Name);
 
-                var progressViewModel = container.GetExportedValue<ProgressViewModel>();
                 RunToCompletion(progressViewModel.Progress, () => progressViewModel.ReachViewByNextAction(new TestView(), WizardType.Remove));
                 Assert.True(progressViewModel.IsProgressSuccessfull);
                 Assert.False(Directory.Exists(applicationDirectory));

@@ -275,13 +275,13 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
             };
             backgroundWorker.RunWorkerCompleted += (sender, e) =>
             {
-                // Reset before anything is read from e.Result; if DoWork threw, e.Result throws,
-                // so the flag is cleared first and the copy command is enabled again.
+                // Reset first, so the copy command is enabled again whatever the outcome.
                 _validationExecuting = false;
                 UpdateCommands();
                 // Item1 is success and Item2 is error, as packed by
-                // BackgroundWorker_DoWork_Validate.
-                var result = (Tuple<bool, bool>) e.Result;
+                // BackgroundWorker_DoWork_Validate; if DoWork threw, e.Result throws, so an error
+                // is reported instead.
+                var result = e.Error != null ? new Tuple<bool, bool>(false, true) : (Tuple<bool, bool>) e.Result;
                 progress.ReportProgressCompleted(result.Item1, result.Item2);
             };
             // Set before the worker starts so the copy command is already disabled when the first
@@ -328,8 +328,9 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
             {
                 _deployExecuting = false;
                 UpdateCommands();
-                // e.Result holds IsErrorOccurred, so success is its negation.
-                var result = (bool) e.Result;
+                // e.Result holds IsErrorOccurred, so success is its negation; if DoWork threw,
+                // e.Result throws, so an error is reported instead.
+                var result = e.Error != null || (bool) e.Result;
                 progress.ReportProgressCompleted(!result, result);
             };
             _deployExecuting = true;
@@ -370,8 +371,9 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
             {
                 _removeExecuting = false;
                 UpdateCommands();
-                // Same packing as in Deploy: e.Result is IsErrorOccurred.
-                var result = (bool)e.Result;
+                // Same packing as in Deploy: e.Result is IsErrorOccurred, read only if DoWork did
+                // not throw.
+                var result = e.Error != null || (bool)e.Result;
                 progress.ReportProgressCompleted(!result, result);
             };
             _removeExecuting = true;
