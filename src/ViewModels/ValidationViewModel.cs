@@ -56,9 +56,9 @@ namespace Scada.WebEngine.DeploymentTool.Applications.ViewModels
             Progress.ProgressCompleted += (sender, e) =>
                 {
                     IsInProgress = false;
-                    // Both flags come from IsErrorOccurred, so validation that finishes without an
-                    // error but is not successful shows as passed yet does not advance.
-                    IsProgressSuccessfull = !e.IsErrorOccurred;
+                    // Validation that finishes without an error but is not successful shows as
+                    // neither passed nor failed, and does not advance.
+                    IsProgressSuccessfull = e.IsSuccessfull;
                     HasProgressFailed = e.IsErrorOccurred;
                     // The page advances to the next page only when validation succeeds and this
                     // page was reached through ReachViewByNextAction.
@@ -128,9 +128,9 @@ namespace Scada.WebEngine.DeploymentTool.Applications.ViewModels
         public void ReachViewByNextAction(IAutoNextView autoNextView, WizardType wizardType)
         {
             _autoNextView = autoNextView;
-            // Entries queued by BeginInvoke from an earlier run can still be added after this
-            // clear.
-            _validationList.Clear();
+            // Cleared through BeginInvoke too, so entries still queued from an earlier run are
+            // added before this clear.
+            ViewCore.BeginInvoke(() => _validationList.Clear());
             DeployService.Validate(Progress);
         }
 
