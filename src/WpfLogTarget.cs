@@ -21,6 +21,7 @@ namespace Scada.WebEngine.DeploymentTool.Applications
         protected override void Write(AsyncLogEventInfo logEvent)
         {
             Write(logEvent.LogEvent);
+            logEvent.Continuation(null);
         }
 
         protected override void Write(LogEventInfo logEvent)

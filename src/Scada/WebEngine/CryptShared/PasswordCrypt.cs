@@ -50,7 +50,7 @@ namespace Scada.WebEngine.CryptShared
 
             Array.Resize(ref key, KeyLength);
 
-            var aes = Aes.Create();
+            using var aes = Aes.Create();
             aes.KeySize = 128;
             aes.Key = key;
             aes.IV = initVector;
@@ -58,7 +58,8 @@ namespace Scada.WebEngine.CryptShared
             aes.Padding = PaddingMode.PKCS7;
 
             var plainBytes = Encoding.Unicode.GetBytes(password);
-            var cipherBytes = aes.CreateEncryptor().TransformFinalBlock(plainBytes, 0, plainBytes.Length);
+            using var encryptor = aes.CreateEncryptor();
+            var cipherBytes = encryptor.TransformFinalBlock(plainBytes, 0, plainBytes.Length);
 
             var result = new StringBuilder(cipherBytes.Length * 2);
             foreach (var cipherByte in cipherBytes)
