@@ -271,7 +271,7 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
                 // UserState is always the string passed by PackageProgress.ReportProgress.
                 var text = (string)e.UserState;
                 ValidationLogger.Info(text);
-                progress.ReportProgressChanged(e.ProgressPercentage, (string)e.UserState);
+                progress.ReportProgressChanged(e.ProgressPercentage, text);
             };
             backgroundWorker.RunWorkerCompleted += (sender, e) =>
             {
@@ -322,7 +322,7 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
             {
                 var text = (string)e.UserState;
                 ProgressLogger.Info(text);
-                progress.ReportProgressChanged(e.ProgressPercentage, (string)e.UserState);
+                progress.ReportProgressChanged(e.ProgressPercentage, text);
             };
             backgroundWorker.RunWorkerCompleted += (sender, e) =>
             {
@@ -365,7 +365,7 @@ namespace Scada.WebEngine.DeploymentTool.Applications.Services
             {
                 var text = (string)e.UserState;
                 ProgressLogger.Info(text);
-                progress.ReportProgressChanged(e.ProgressPercentage, (string)e.UserState);
+                progress.ReportProgressChanged(e.ProgressPercentage, text);
             };
             backgroundWorker.RunWorkerCompleted += (sender, e) =>
             {
